@@ -38,7 +38,7 @@ public class Host
                 Click(name);
                 break;
             case "key":
-                if (Enum.TryParse(name, out KeyCode key) && Enum.IsDefined(key))
+                if (Enum.TryParse(name, true, out KeyCode key) && Enum.IsDefined(key))
                 {
                     Input.Press(key);
                 }
