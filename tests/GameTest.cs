@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -47,7 +48,7 @@ public abstract class GameTest : IDisposable
 
     protected static bool Active(string name) => Host.Named(name).activeInHierarchy;
 
-    protected static bool Hidden(string name) => Get<Animator>(name).GetBool("isHidden");
+    protected static bool Hidden(string name) => Get<Animator>(name).bools.GetValueOrDefault("isHidden");
 
     protected static string TextOf(string name) => Get<UnityEngine.UI.Text>(name).text;
 

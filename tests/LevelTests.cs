@@ -126,7 +126,7 @@ public class LevelTests : GameTest
         PlayFirstLevel();
         Run("touch PowerUp", "touch PowerUp");
         Assert.Equal(10, Get<GMScript>("Canvas").score);
-        Assert.True(Get<Animator>("PowerUp").GetBool("Bool"));
+        Assert.True(Get<Animator>("PowerUp").bools["Bool"]);
         Run("wait 1");
         Assert.Null(Named("PowerUp"));
         Assert.Equal(10, Get<GMScript>("Canvas").score);

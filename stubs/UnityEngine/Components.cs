@@ -16,8 +16,6 @@ namespace UnityEngine
         public IReadOnlyDictionary<string, bool> bools => values;
 
         public void SetBool(string name, bool value) => values[name] = value;
-
-        public bool GetBool(string name) => values.TryGetValue(name, out bool value) && value;
     }
 
     public class AudioSource : Component

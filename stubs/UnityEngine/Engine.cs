@@ -179,7 +179,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 64;
-        public static float time { get; internal set; }
+        internal static float time { get; set; }
     }
 
     public enum KeyCode
