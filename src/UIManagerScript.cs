@@ -36,8 +36,8 @@ public class UIManagerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Escape closes whichever panel is open, checked in priority order. QuitGame is then called
-    /// regardless, so every Escape press also opens the quit panel.
+    /// Escape closes whichever panel is open, checked in priority order. With no panel open, it
+    /// opens the quit panel.
     /// </summary>
     void Update()
     {
@@ -61,7 +61,10 @@ public class UIManagerScript : MonoBehaviour
                 shopPanel.SetActive(false);
                 UpgradeBack();
             }
-            QuitGame();
+            else
+            {
+                QuitGame();
+            }
         }
     }
 
@@ -105,6 +108,9 @@ public class UIManagerScript : MonoBehaviour
     /// </summary>
     private void NewGameBackWhenEscape()
     {
+        //Set the buttons visible again
+        ShowIntroButtons();
+
         levelPanel.GetComponent<Animator>().SetBool("isHidden", true);
         levelPanelBB.GetComponent<Animator>().SetBool("isHidden", true);
 

@@ -57,20 +57,23 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void EscapeClosesTheOpenPanelAndOpensQuitDialog()
+    public void EscapeClosesTheOpenPanelOrOpensQuitDialog()
     {
         Start();
         Run("click UpgradesButton", "click NewGameButton", "wait 1", "key Escape");
-        Assert.True(Hidden("LevelPanel") && Active("QuitPanel") && !Hidden("QuitPanel"));
-        Assert.False(Active("UpgradePanel"));
+        Assert.True(Hidden("LevelPanel") && !Hidden("UpperButtons"));
+        Assert.False(Active("QuitPanel") || Active("UpgradePanel"));
         Run("wait 1");
         Assert.False(Active("LevelPanel"));
 
-        Run("click NoButton", "click UpgradesButton", "click CheckPointNext", "click CheckPointBuy");
+        Run("click UpgradesButton", "click CheckPointNext", "click CheckPointBuy");
         Assert.True(Active("ShopPanelHolder"));
         Run("key Escape");
-        Assert.False(Active("ShopPanelHolder"));
-        Assert.True(Hidden("UpgradePanel") && Active("QuitPanel") && Hidden("UpperButtons"));
+        Assert.False(Active("ShopPanelHolder") || Active("QuitPanel"));
+        Assert.True(Hidden("UpgradePanel") && !Hidden("UpperButtons"));
+
+        Run("wait 1", "key Escape");
+        Assert.True(Active("QuitPanel") && !Hidden("QuitPanel") && Hidden("UpperButtons"));
     }
 
     [Fact]
