@@ -63,7 +63,7 @@ public class CheckPointsUpgradeScript : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (checkPointLevel == 1 && level1Unlocked) //Level1 & Unlocked
+        else if (checkPointLevel == 1 && level1Unlocked) //Level1 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = false;
@@ -80,7 +80,7 @@ public class CheckPointsUpgradeScript : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (checkPointLevel == 2 && level2Unlocked) //Level2 & Unlocked
+        else if (checkPointLevel == 2 && level2Unlocked) //Level2 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = true;
@@ -97,7 +97,7 @@ public class CheckPointsUpgradeScript : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (checkPointLevel == 3 && level3Unlocked) //Level3 & Unlocked
+        else if (checkPointLevel == 3 && level3Unlocked) //Level3 & Unlocked
         {
             // Top of this item's range: increment is disabled even when unlocked.
             incrementLevelButton.interactable = false;
@@ -175,7 +175,7 @@ public class CheckPointsUpgradeScript : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -191,7 +191,7 @@ public class CheckPointsUpgradeScript : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -207,7 +207,7 @@ public class CheckPointsUpgradeScript : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }

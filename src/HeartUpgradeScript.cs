@@ -58,7 +58,7 @@ public class HeartUpgradeScript : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if(heartLevel == 1 && level1Unlocked) //Level1 & Unlocked
+        else if(heartLevel == 1 && level1Unlocked) //Level1 & Unlocked
                         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = false;
@@ -75,7 +75,7 @@ public class HeartUpgradeScript : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (heartLevel == 2 && level2Unlocked) //Level2 & Unlocked
+        else if (heartLevel == 2 && level2Unlocked) //Level2 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = true;
@@ -92,7 +92,7 @@ public class HeartUpgradeScript : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (heartLevel == 3 && level3Unlocked) //Level3 & Unlocked
+        else if (heartLevel == 3 && level3Unlocked) //Level3 & Unlocked
         {
             // Level 3 is the last one handled, so increment is disabled.
             incrementLevelButton.interactable = false;
@@ -168,7 +168,7 @@ public class HeartUpgradeScript : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -184,7 +184,7 @@ public class HeartUpgradeScript : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -200,7 +200,7 @@ public class HeartUpgradeScript : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }

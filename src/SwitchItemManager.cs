@@ -47,7 +47,7 @@ public class SwitchItemManager : MonoBehaviour
         {
             carObject.GetComponent<Button>().interactable = true;
         }
-                                else
+        else
         {
             carObject.GetComponent<Button>().interactable = false;           
         }
@@ -57,7 +57,7 @@ public class SwitchItemManager : MonoBehaviour
         {
             planeObject.GetComponent<Button>().interactable = true;
         }
-                                        else
+        else
         {
             planeObject.GetComponent<Button>().interactable = false;
         }

@@ -71,7 +71,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (level == 1 && level1Unlocked) //Level1 & Unlocked
+        else if (level == 1 && level1Unlocked) //Level1 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = false;
@@ -88,7 +88,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (level == 2 && level2Unlocked) //Level2 & Unlocked
+        else if (level == 2 && level2Unlocked) //Level2 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = true;
@@ -105,7 +105,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (level == 3 && level3Unlocked) //Level3 & Unlocked
+        else if (level == 3 && level3Unlocked) //Level3 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = true;
@@ -122,7 +122,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (level == 4 && level4Unlocked) //Level4 & Unlocked
+        else if (level == 4 && level4Unlocked) //Level4 & Unlocked
         {
             incrementLevelButton.interactable = true;
             decrementLevelButton.interactable = true;
@@ -139,7 +139,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
             costPanel.SetActive(true);
             okImage.gameObject.SetActive(false);
         }
-                        else if (level == 5 && level5Unlocked) //Level5 & Unlocked
+        else if (level == 5 && level5Unlocked) //Level5 & Unlocked
         {
             // Level 5 is the cap, so increment is disabled here.
             incrementLevelButton.interactable = false;
@@ -226,7 +226,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -242,7 +242,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -258,7 +258,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -274,7 +274,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
@@ -289,7 +289,7 @@ public class UpgradeScript5Lvls : MonoBehaviour
                 CheckLevelState();
                 ShowManager();
             }
-                                    else
+            else
             {
                 shopManagerScript.OpenShopQuestionPanel();
             }
