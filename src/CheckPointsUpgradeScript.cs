@@ -33,9 +33,9 @@ public class CheckPointsUpgradeScript : MonoBehaviour
     {
         // Expects at least two AudioSources on this object, click first and buy second; with
         // fewer, the index throws.
-        AudioSource[] array = GetComponents<AudioSource>();
-        clickSound = array[0];
-        buySound = array[1];
+        AudioSource[] audioSources = GetComponents<AudioSource>();
+        clickSound = audioSources[0];
+        buySound = audioSources[1];
         // Both lookups need an object named "Canvas" with these components among its children.
         coinManagerScript = GameObject.Find("Canvas").GetComponentInChildren<CoinManagerScript>();
         shopManagerScript = GameObject.Find("Canvas").GetComponentInChildren<ShopManagerScript>();

@@ -31,9 +31,9 @@ public class HeartUpgradeScript : MonoBehaviour
     void Start()
     {
         // Needs two AudioSources on this object: click at index 0, buy at index 1.
-        AudioSource[] array = GetComponents<AudioSource>();
-        clickSound = array[0];
-        buySound = array[1];
+        AudioSource[] audioSources = GetComponents<AudioSource>();
+        clickSound = audioSources[0];
+        buySound = audioSources[1];
         coinManagerScript = GameObject.Find("Canvas").GetComponentInChildren<CoinManagerScript>();
         shopManagerScript = GameObject.Find("Canvas").GetComponentInChildren<ShopManagerScript>();
         // Restores the viewed level, defaulting to 1.

@@ -44,9 +44,9 @@ public class UpgradeScript5Lvls : MonoBehaviour
     void Start()
     {
         // Needs a click AudioSource at index 0 and a buy one at index 1.
-        AudioSource[] array = GetComponents<AudioSource>();
-        clickSound = array[0];
-        buySound = array[1];
+        AudioSource[] audioSources = GetComponents<AudioSource>();
+        clickSound = audioSources[0];
+        buySound = audioSources[1];
         coinManagerScript = GameObject.Find("Canvas").GetComponentInChildren<CoinManagerScript>();
         shopManagerScript = GameObject.Find("Canvas").GetComponentInChildren<ShopManagerScript>();
         // Restores the viewed level from mainStringPP, defaulting to 1.
