@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class PowerUpScript : MonoBehaviour {
-	private GMScript power;
+	private GMScript gmScript;
 	public int increaseAmount = 10;
 	private Animator anim;
 	private bool increased = false;
 
 	void Awake() {
-		power = GameObject.Find("Canvas").GetComponentInChildren<GMScript>();
+		gmScript = GameObject.Find("Canvas").GetComponentInChildren<GMScript>();
 	}
 
 	// Use this for initialization
@@ -19,7 +19,7 @@ public class PowerUpScript : MonoBehaviour {
 		// The flag blocks repeat scoring while the object lingers one second before Destroy
 		// removes it.
 		if (other.tag == "Player" && increased == false) {
-			power.IncreaseScore(increaseAmount);
+			gmScript.IncreaseScore(increaseAmount);
 			anim.SetBool("Bool",true);
 			Destroy(gameObject,1f);
 			increased = true;
